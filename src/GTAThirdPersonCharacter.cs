@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace UnityStandardAssets.Characters.ThirdPerson
+{
+    public class GTAThirdPersonCharacter : MonoBehaviour
+    {
+        public bool CanPickUpObjects;
+
+        public CharPickingUpObject PickUpObjectController => GetComponent<CharPickingUpObject>();
+    }
+}
