@@ -41,9 +41,9 @@ public class CameraFollowChar : MonoBehaviour
     Vector3 axis;
 
     float _lastFOV = 60;
-    CameraMode cameraMode;
+    public CameraMode cameraMode;
 
-    enum CameraMode
+    public enum CameraMode
     {
         Follow,
         Orbit
@@ -121,9 +121,9 @@ public class CameraFollowChar : MonoBehaviour
                 transform.LookAt(target.position + _rootTrans.transform.forward * 5);
 
 
-                // Assumes the target's root always carries GTAThirdPersonCharacter; a target
-                // without one throws here.
-                CharPickingUpObject pickUpController = target.transform.root.GetComponent<GTAThirdPersonCharacter>().PickUpObjectController;
+                // A target whose root has no GTAThirdPersonCharacter is followed as one that
+                // carries nothing.
+                CharPickingUpObject pickUpController = target.transform.root.GetComponent<GTAThirdPersonCharacter>()?.PickUpObjectController;
 
                 if (pickUpController != null &&
                     pickUpController.PickedObject != null)

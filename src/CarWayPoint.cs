@@ -43,9 +43,9 @@ public class CarWayPoint : MonoBehaviour
         {
             for (int i = 0; i < list_otm.Count; i++)
             {
-                // A missing link stops drawing for the remaining links of this point too.
+                // A missing link is passed over; the remaining links are still drawn.
                 if (list_otm[i] == null)
-                    return;
+                    continue;
 
                 Gizmos.color = Color.green;
                 Vector3 start = transform.position + Vector3.up;
