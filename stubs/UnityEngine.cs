@@ -61,10 +61,6 @@ public class Object
             gameObject.components.ForEach(c => c.destroyed = true);
             GameObject.scene.Remove(gameObject);
         }
-        else if (obj is Component component)
-        {
-            component.gameObject.components.Remove(component);
-        }
         obj.destroyed = true;
     }
 
@@ -123,15 +119,7 @@ public class Component : Object
     public T[] GetComponentsInChildren<T>() => Tree(transform).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
     static IEnumerable<Transform> Tree(Transform t) => t.children.SelectMany(Tree).Prepend(t);
 
-    public T GetComponentInParent<T>()
-    {
-        for (Transform t = transform; t; t = t.parent)
-        {
-            if (t.GetComponent<T>() is T found)
-                return found;
-        }
-        return default;
-    }
+    public T GetComponentInParent<T>() => GetComponent<T>() is T found ? found : transform.parent ? transform.parent.GetComponentInParent<T>() : default;
 }
 
 public class Behaviour : Component
