@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -91,30 +90,30 @@ public static class Program
 
         Engine.Run(100);
         GTAUIManager ui = GTAUIManager.inst;
-        Console.WriteLine($"Near the parked car and the crate: enter car {ui.IsCarEnterBtnActive}, pick up {ui.IsPickUpObjectBtnActive}");
-        Console.WriteLine($"AI car: Detect {world.aiCar.Detect} with the obstacle ahead");
+        Debug.Log($"Near the parked car and the crate: enter car {ui.IsCarEnterBtnActive}, pick up {ui.IsPickUpObjectBtnActive}");
+        Debug.Log($"AI car: Detect {world.aiCar.Detect} with the obstacle ahead");
         world.player.transform.position = new Vector3(0, 0, -20);
         Object.Destroy(world.obstacle);
         Object.Destroy(world.barrel.gameObject);
         Engine.Run(1);
-        Console.WriteLine($"Away from them: enter car {ui.IsCarEnterBtnActive}, pick up {ui.IsPickUpObjectBtnActive}");
+        Debug.Log($"Away from them: enter car {ui.IsCarEnterBtnActive}, pick up {ui.IsPickUpObjectBtnActive}");
         Transform explosion = Object.FindObjectsOfType<Transform>().First(t => t.gameObject.name == "Explosion(Clone)");
-        Console.WriteLine($"Barrel destroyed: {explosion.gameObject.name} at {explosion.position}");
+        Debug.Log($"Barrel destroyed: {explosion.gameObject.name} at {explosion.position}");
         Engine.Run(500);
-        Console.WriteLine($"10 s later: explosion {(explosion.gameObject ? "still there" : "removed")}; AI car: Detect {world.aiCar.Detect} with the obstacle gone");
+        Debug.Log($"10 s later: explosion {(explosion.gameObject ? "still there" : "removed")}; AI car: Detect {world.aiCar.Detect} with the obstacle gone");
 
-        Console.WriteLine($"Window: sortingOrder {world.window.GetComponent<Canvas>().sortingOrder} above "
+        Debug.Log($"Window: sortingOrder {world.window.GetComponent<Canvas>().sortingOrder} above "
             + string.Join(", ", Object.FindObjectsOfType<Canvas>().Where(c => c.gameObject != world.window.gameObject).Select(c => $"{c.gameObject.name} {c.sortingOrder}"))
             + $"; last sibling {world.window.transform.parent.GetComponentsInChildren<BaseWindow>().Last() == world.window}");
         Rigidbody target = world.follower.target;
         Transform cam = world.follower.transform;
-        Console.WriteLine($"Camera: follows {target.gameObject.name}, distance {Vector3.Distance(cam.position, target.position):F2}, pitch {cam.eulerAngles.x:F1}");
+        Debug.Log($"Camera: follows {target.gameObject.name}, distance {Vector3.Distance(cam.position, target.position):F2}, pitch {cam.eulerAngles.x:F1}");
         CarWayPoint clone = world.waypoint.list_otm[2];
-        Console.WriteLine($"Waypoints: A's GetNext gives {world.waypoint.GetNext().gameObject.name}; its clone has {clone.list_otm.Count} links and gives itself {clone.GetNext() == clone}");
+        Debug.Log($"Waypoints: A's GetNext gives {world.waypoint.GetNext().gameObject.name}; its clone has {clone.list_otm.Count} links and gives itself {clone.GetNext() == clone}");
         WebViewObject view = world.webView.wvo;
-        Console.WriteLine($"Web view: margins {string.Join(" ", view.margins)}, URL {view.url}");
+        Debug.Log($"Web view: margins {string.Join(" ", view.margins)}, URL {view.url}");
         view.PostMessage("ticket bought");
         world.webView.BackButton_OnClick();
-        Console.WriteLine($"Back button: active scene {SceneManager.GetActiveScene().name}");
+        Debug.Log($"Back button: active scene {SceneManager.GetActiveScene().name}");
     }
 }

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Quest.Racing
 {
-    /// <summary>
-    /// Marks a car that is in a race.
-    /// </summary>
     public class CarRacing : MonoBehaviour
     {
     }

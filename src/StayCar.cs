@@ -1,9 +1,6 @@
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// A parked car that the player may enter.
-/// </summary>
 public class StayCar : MonoBehaviour
 {
     public static Transform CompareDistanceToCar(Vector3 position, float distance)

@@ -2,6 +2,5 @@ using UnityEngine;
 
 public class TargetImage : MonoBehaviour
 {
-    // True while the player aims.
     public static bool IsAimModeOn;
 }

@@ -12,7 +12,7 @@ namespace UnityEngine;
 public class Object
 {
     internal const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    static readonly List<(Object obj, float due)> pending = new List<(Object, float)>();
+    static readonly List<(Object obj, float due)> pending = new();
     public string name;
     internal bool destroyed;
 
@@ -69,8 +69,8 @@ public class Object
 
 public class GameObject : Object
 {
-    internal static List<GameObject> scene = new List<GameObject>();
-    internal List<Component> components = new List<Component>();
+    internal static List<GameObject> scene = new();
+    internal List<Component> components = new();
     internal bool active = true;
     public int layer;
 
@@ -172,7 +172,7 @@ public class Transform : Component
 {
     public Vector3 position;
     public Quaternion rotation = Quaternion.Euler(0, 0, 0);
-    internal List<Transform> children = new List<Transform>();
+    internal List<Transform> children = new();
     public Transform parent { get; private set; }
     public Transform root => parent ? parent.root : this;
     public Vector3 right => rotation * Vector3.right;
@@ -222,17 +222,9 @@ public class Canvas : Component
     public int sortingOrder;
 }
 
-public struct Vector3
+public struct Vector3(float x, float y, float z)
 {
-    public float x, y, z;
-
-    public Vector3(float x, float y, float z)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-    }
-
+    public float x = x, y = y, z = z;
     public static explicit operator N.Vector3(Vector3 v) => new N.Vector3(v.x, v.y, v.z);
     public static implicit operator Vector3(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
     public static Vector3 up => new Vector3(0, 1, 0);
@@ -267,18 +259,9 @@ public struct Quaternion
     static float Degrees(float radians) => (radians * Deg + 360) % 360;
 }
 
-public struct Color
+public struct Color(float r, float g, float b, float a = 1)
 {
-    public float r, g, b, a;
-
-    public Color(float r, float g, float b, float a = 1)
-    {
-        this.r = r;
-        this.g = g;
-        this.b = b;
-        this.a = a;
-    }
-
+    public float r = r, g = g, b = b, a = a;
     public static Color green => new Color(0, 1, 0);
     public static Color blue => new Color(0, 0, 1);
     public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
@@ -296,7 +279,7 @@ public static class Mathf
 
 public static class Random
 {
-    static readonly System.Random random = new System.Random();
+    static readonly System.Random random = new();
     public static int Range(int min, int max) => random.Next(min, max);
 }
 
@@ -343,32 +326,22 @@ public class ExecuteInEditMode : Attribute
 {
 }
 
-public class RangeAttribute : Attribute
+public class RangeAttribute(float min, float max) : Attribute
 {
-    public RangeAttribute(float min, float max)
-    {
-    }
 }
 
-public class HeaderAttribute : Attribute
+public class HeaderAttribute(string header) : Attribute
 {
-    public HeaderAttribute(string header)
-    {
-    }
 }
 
-public class RequireComponent : Attribute
+public class RequireComponent(Type type) : Attribute
 {
-    public Type type;
-
-    public RequireComponent(Type type) => this.type = type;
+    public Type type = type;
 }
 
-public class ContextMenu : Attribute
+public class ContextMenu(string menuItem) : Attribute
 {
-    public string menuItem;
-
-    public ContextMenu(string menuItem) => this.menuItem = menuItem;
+    public string menuItem = menuItem;
 }
 
 public static class Engine
