@@ -77,8 +77,6 @@ public static class Program
 {
     public static void Main()
     {
-        Screen.width = 1280;
-        Screen.height = 720;
         Application.bundleIdentifier = "com.example.driving";
         CrossPlatformInputManager.SetAxis("Mouse X", 0.5f);
         CrossPlatformInputManager.SetAxis("Mouse Y", 0.5f);

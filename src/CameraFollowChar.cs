@@ -22,6 +22,7 @@ public class CameraFollowChar : MonoBehaviour
 
     float _defXangle;
     const string _mouseY = "Mouse Y";
+    float _mouseYDelta;
 
     [SerializeField]
     float followDelay;
@@ -91,7 +92,8 @@ public class CameraFollowChar : MonoBehaviour
 
     void Update()
     {
-        
+        if (cameraMode == CameraMode.Follow)
+            _mouseYDelta += CrossPlatformInputManager.GetAxis(_mouseY);
     }
 
     void FixedUpdate()
@@ -141,7 +143,7 @@ public class CameraFollowChar : MonoBehaviour
                     _distance += (mass - _distance) * Time.fixedDeltaTime;
 
                 }
-                else
+                else if (!TargetImage.IsAimModeOn)
                 {
                     _distance += (_maxDistance - _distance) * Time.fixedDeltaTime;
                 }
@@ -168,7 +170,8 @@ public class CameraFollowChar : MonoBehaviour
 
             }
 
-            _curXangle -= CrossPlatformInputManager.GetAxis(_mouseY) * 1.2f;
+            _curXangle -= _mouseYDelta * 1.2f;
+            _mouseYDelta = 0;
 
             // Pitch is kept within ±50 degrees of the starting pitch.
             _curXangle = Mathf.Clamp(_curXangle, _minXangle + _defXangle, _maxXangle + _defXangle);

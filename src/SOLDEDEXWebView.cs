@@ -33,7 +33,7 @@ public class SOLDEDEXWebView : MonoBehaviour
 
     public void reload()
     {
-        wvo.LoadURL("http://lottery-host.example/lottery?app_key=" + Application.bundleIdentifier + "&self_url=" + GetAppUrl());
+        wvo.LoadURL("http://lottery-host.example/lottery?app_key=" + Application.bundleIdentifier + "&self_url=" + System.Uri.EscapeDataString(GetAppUrl()));
     }
 
     private string GetAppUrl()

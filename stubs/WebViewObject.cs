@@ -16,13 +16,11 @@ public class WebViewObject : MonoBehaviour
     public void SetMargins(int left, int top, int right, int bottom)
     {
         margins = new[] { left, top, right, bottom };
-        Debug.Log($"WebView margins {left} {top} {right} {bottom}");
     }
 
     public void SetVisibility(bool visibility)
     {
         visible = visibility;
-        Debug.Log($"WebView visible {visible}");
     }
 
     public void LoadURL(string url)

@@ -174,7 +174,7 @@ public class JobTests
         Engine.Run(1);
         WebViewObject view = world.webView.wvo;
         Assert.Equal(new[] { side, top, side, bottom }, view.margins);
-        Assert.Equal("http://lottery-host.example/lottery?app_key=com.example.driving&self_url=https://game.example/app", view.url);
+        Assert.Equal("http://lottery-host.example/lottery?app_key=com.example.driving&self_url=https%3A%2F%2Fgame.example%2Fapp", view.url);
         Assert.Contains("CallFromJS[hi]", Printed(() => view.PostMessage("hi")));
         world.webView.BackButton_OnClick();
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
