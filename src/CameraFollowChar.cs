@@ -115,12 +115,12 @@ public class CameraFollowChar : MonoBehaviour
 
                 // Orientation and position follow the root object rather than the rigidbody, so
                 // the camera tracks the character's facing.
-                transform.forward = Vector3.Lerp(transform.forward, _rootTrans.transform.forward, (Time.fixedDeltaTime) * 7);
+                transform.forward = Vector3.Lerp(transform.forward, _rootTrans.forward, Time.fixedDeltaTime * 7);
 
                 transform.position = Vector3.Lerp(transform.position, target.position -
-                    _rootTrans.transform.forward * _distance + Vector3.up * 0.75f + _rootTrans.transform.right * 0.5f, (Time.fixedDeltaTime) * 7);
+                    _rootTrans.forward * _distance + Vector3.up * 0.75f + _rootTrans.right * 0.5f, Time.fixedDeltaTime * 7);
 
-                transform.LookAt(target.position + _rootTrans.transform.forward * 5);
+                transform.LookAt(target.position + _rootTrans.forward * 5);
 
 
                 // A target whose root has no GTAThirdPersonCharacter is followed as one that
@@ -132,15 +132,14 @@ public class CameraFollowChar : MonoBehaviour
                 {
 
                     // Target distance grows with the carried object's mass: mass 1650 gives
-                    // 1650*2/1650+3-1 = 4, while a very light object gives about 2.
-                    float mass =
-                        pickUpController
-                        .PickedObject.GetComponent<Rigidbody>().mass * 2 / 1650 + 3 - 1;
+                    // 1650*2/1650+2 = 4, while a very light object gives about 2.
+                    float massDistance =
+                        pickUpController.PickedObject.GetComponent<Rigidbody>().mass * 2 / 1650 + _maxDistance;
 
 
                     // This easing runs after the aim/normal easing above, so both pull on
                     // _distance in the same step.
-                    _distance += (mass - _distance) * Time.fixedDeltaTime;
+                    _distance += (massDistance - _distance) * Time.fixedDeltaTime;
 
                 }
                 else if (!TargetImage.IsAimModeOn)
